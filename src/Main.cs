@@ -21,6 +21,15 @@ namespace PrerequisiteCheck
     /// </summary>
     public class Main : DvsMain
     {
+        #region Constructors
+
+        public Main()
+        {
+            InitializeComponent();
+        }
+
+        #endregion
+
         #region Private Methods
 
         #region Event Handlers
