@@ -163,6 +163,9 @@ namespace PrerequisiteCheck
                     _Label_CodecStatus.Visible = false;
                     _Label_AmdCodecPackInfo.Visible = false;
                     _PictureBox_CodecStatus.Visible = false;
+                    _Label_KLiteStatus.Visible = false;
+                    _Label_CodecPackLocation.Visible = false;
+                    _PictureBox_KLiteStatus.Visible = false;
                     _Label_KLite64Note.Visible = false;
                     // Clearing this text makes PositionTest use the smaller 118 px margin.
                     _Label_CodecPackInfo.Text = "";
