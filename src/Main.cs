@@ -26,6 +26,11 @@ namespace PrerequisiteCheck
         public Main()
         {
             InitializeComponent();
+
+            // The driver link gets its URL once the vendor is known; these links have one each.
+            _Label_AmdCodecPackInfo.Links[0].LinkData = _AmdCodecPackUrl;
+            _Label_CodecPackLocation.Links[0].LinkData = _FreeCodecPackUrl;
+            _Label_LearnAbout.Links[0].LinkData = _LearnAboutUrl;
         }
 
         #endregion
@@ -646,6 +651,7 @@ namespace PrerequisiteCheck
         private const string _NvidiaCheckDriversUrl = "http://www.nvidia.com/Download/Scan.aspx?lang=en-us";
         private const string _AmdCodecPackUrl = "http://www2.ati.com/drivers/12-6_vista_win7_32-64_xcode.exe";
         private const string _FreeCodecPackUrl = "http://www.freecodecs.example/r/FreeCodecPack.html";
+        private const string _LearnAboutUrl = "http://www.freecodecs.example/r/GpuAcceleration.html";
 
         /// <summary>
         /// This is kGpu_None until UpdateUi picks a vendor. The poll timer re-probes this vendor.
