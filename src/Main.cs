@@ -144,6 +144,10 @@ namespace PrerequisiteCheck
                 case SystemHelper.ETranscoderAvailability.kUnknown:
                 {
                     int l_Offset;
+                    // A poll can reach this from a layout that auto-sized the label to one line;
+                    // the not-supported text wraps in the label's designed box.
+                    _Label_GpuInformation.AutoSize = false;
+                    _Label_GpuInformation.Size = new Size(432, 28);
                     if (dpiX > 96f)
                     {
                         _Label_GpuInformation.Text = string.Format("{0} {1}", StringResources.GpuAccelerationNotSupported, StringResources.AccelerationNotAvailable);

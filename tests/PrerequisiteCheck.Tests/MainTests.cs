@@ -143,6 +143,15 @@ namespace PrerequisiteCheck.Tests
         {
             Open(a_State.Split('|'));
 
+            AssertRows(a_Shown);
+        }
+
+        /// <summary>
+        /// Checks which optional rows show, and that every shown control lies uncovered inside
+        /// the form.
+        /// </summary>
+        private void AssertRows(string a_Shown)
+        {
             Assert.Equal(a_Shown, string.Concat(s_Rows.Select(a_Name => Get<Control>(a_Name).Visible ? "1" : "0")));
             Control[] l_Shown = m_Form.Controls.Cast<Control>().Where(a_Control => a_Control.Visible).ToArray();
             foreach (Control l_Control in l_Shown)
@@ -185,6 +194,17 @@ namespace PrerequisiteCheck.Tests
             Assert.True(Pump(() => !l_Poll.Enabled, 3000));
             Assert.False(Get<LinkLabel>("_Label_HardwareAccelInfo").Visible);
             Assert.Contains("up to date", Get<Label>("_Label_HardwareAccelStatus").Text);
+        }
+
+        [Fact]
+        public void FixLink_PollToNotSupportedLeavesTheGpuRowAlone()
+        {
+            Open("kGpu_ATI kNoKLite32");
+            Click("_Label_CodecPackLocation");
+
+            File.WriteAllLines(m_StatePath, new[] { "kGpu_ATI kUnsupported" });
+            Assert.True(Pump(() => !Get<Timer>("_Timer_CheckFixStatus").Enabled, 3000));
+            AssertRows("00000000");
         }
 
         [Theory]
