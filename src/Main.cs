@@ -96,15 +96,15 @@ namespace PrerequisiteCheck
                     );
                 }
             }
-            // The stored availability is compared against later polls in OnTimer_Tick, so it must
-            // be set before the refresh timer can start.
+            // The stored availability is compared against later polls in
+            // OnTimer_CheckFixStatus_Tick, so it must be set before the refresh timer can start.
             UpdateAvailability(m_eTranscoderAvailability);
             // Only kReady counts as fully ready. Driver or codec warnings return false even though
             // a GPU was found.
             return SystemHelper.ETranscoderAvailability.kReady == m_eTranscoderAvailability;
         }
 
-        private string GetInformatioText()
+        private string GetInformationText()
         {
             // The vendor name is AMD only for kGpu_ATI. CUDA and kGpu_None both read as NVIDIA.
             string[] l = {
@@ -113,7 +113,7 @@ namespace PrerequisiteCheck
             return string.Format(StringResources.GpuAccelerationIsSupported_template, l);
         }
 
-        private void PositionTest(Label a_Label)
+        private void UpdateFormHeight(Label a_Label)
         {
             int l_TopPosition = 0;
 
@@ -176,10 +176,10 @@ namespace PrerequisiteCheck
                     _Label_CodecPackLocation.Visible = false;
                     _PictureBox_KLiteStatus.Visible = false;
                     _Label_KLite64Note.Visible = false;
-                    // Clearing this text makes PositionTest use the smaller 118 px margin.
+                    // Clearing this text makes UpdateFormHeight use the smaller 118 px margin.
                     _Label_CodecPackInfo.Text = "";
 
-                    PositionTest(_Label_GpuInformation);
+                    UpdateFormHeight(_Label_GpuInformation);
                     break;
                 }
 
@@ -187,7 +187,7 @@ namespace PrerequisiteCheck
                     // AutoSize is switched on for every state except the not-supported ones, so
                     // the label grows to fit the vendor text.
                     _Label_GpuInformation.AutoSize = true;
-                    _Label_GpuInformation.Text = GetInformatioText();
+                    _Label_GpuInformation.Text = GetInformationText();
                     _PictureBox_GpuInformation.Image = Resources.Ok;
 
                     // The driver link on _Label_HardwareAccelInfo is shown only in this state, the
@@ -208,12 +208,12 @@ namespace PrerequisiteCheck
                     _PictureBox_KLiteStatus.Visible = false;
                     _Label_KLite64Note.Visible = false;
 
-                    PositionTest(_Label_HardwareAccelStatus);
+                    UpdateFormHeight(_Label_HardwareAccelStatus);
                     break;
 
                 case SystemHelper.ETranscoderAvailability.kNoAmdCodecs:
                     _Label_GpuInformation.AutoSize = true;
-                    _Label_GpuInformation.Text = GetInformatioText();
+                    _Label_GpuInformation.Text = GetInformationText();
                     _PictureBox_GpuInformation.Image = Resources.Ok;
 
                     _Label_HardwareAccelStatus.Text = string.Format(StringResources.DriversUpToDate_template,
@@ -238,13 +238,13 @@ namespace PrerequisiteCheck
                     _PictureBox_KLiteStatus.Visible = false;
                     _Label_KLite64Note.Visible = false;
 
-                    PositionTest(_Label_CodecStatus);
+                    UpdateFormHeight(_Label_CodecStatus);
                     break;
 
                 case SystemHelper.ETranscoderAvailability.kNoKLite:
                 case SystemHelper.ETranscoderAvailability.kNoKLite32:
                     _Label_GpuInformation.AutoSize = true;
-                    _Label_GpuInformation.Text = GetInformatioText();
+                    _Label_GpuInformation.Text = GetInformationText();
                     _PictureBox_GpuInformation.Image = Resources.Ok;
 
                     _Label_HardwareAccelStatus.Text = string.Format(StringResources.DriversUpToDate_template, m_eCurrentTranscoder == EGpuTranscoder.kGpu_ATI ? "AMD" : "NVIDIA");
@@ -289,12 +289,12 @@ namespace PrerequisiteCheck
 
                     // The window height is measured from the KLite status label even when the note
                     // is shown below it.
-                    PositionTest(_Label_KLiteStatus);
+                    UpdateFormHeight(_Label_KLiteStatus);
                     break;
 
                 case SystemHelper.ETranscoderAvailability.kReady:
                     _Label_GpuInformation.AutoSize = true;
-                    _Label_GpuInformation.Text = GetInformatioText();
+                    _Label_GpuInformation.Text = GetInformationText();
                     _PictureBox_GpuInformation.Image = Resources.Ok;
 
                     _Label_HardwareAccelStatus.Text = string.Format(StringResources.DriversUpToDate_template,  m_eCurrentTranscoder == EGpuTranscoder.kGpu_ATI ? "AMD" : "NVIDIA");
@@ -324,12 +324,12 @@ namespace PrerequisiteCheck
                     _PictureBox_KLiteStatus.Top = _Label_KLiteStatus.Top
                         - (_PictureBox_KLiteStatus.Height - _Label_KLiteStatus.Height) / 2;
 
-                    // This resets the margin in PositionTest to 118 px for the ready layout.
+                    // This resets the margin in UpdateFormHeight to 118 px for the ready layout.
                     _Label_CodecPackInfo.Text = "";
 
                     // The last visible row anchors the height: the KLite row for AMD, the driver
                     // row for NVIDIA.
-                    PositionTest(m_eCurrentTranscoder == EGpuTranscoder.kGpu_ATI
+                    UpdateFormHeight(m_eCurrentTranscoder == EGpuTranscoder.kGpu_ATI
                         ? _Label_KLiteStatus
                         : _Label_HardwareAccelStatus);
                     break;
@@ -343,7 +343,7 @@ namespace PrerequisiteCheck
         /// This runs every 1000 ms once a fix link has been followed. It re-probes the same vendor
         /// chosen in UpdateUi and redraws only when the result changes.
         /// </summary>
-        private void OnTimer_Tick(Object p_Sender, EventArgs p_EventArgs)
+        private void OnTimer_CheckFixStatus_Tick(Object p_Sender, EventArgs p_EventArgs)
         {
             m_nSkipRefreshs++;
 
@@ -524,7 +524,7 @@ namespace PrerequisiteCheck
             // _Timer_CheckFixStatus
             // 
             _Timer_CheckFixStatus.Interval = 1000;
-            _Timer_CheckFixStatus.Tick += OnTimer_Tick;
+            _Timer_CheckFixStatus.Tick += OnTimer_CheckFixStatus_Tick;
             // 
             // _Label_AccelerationHeader
             // 
@@ -662,8 +662,8 @@ namespace PrerequisiteCheck
         /// </summary>
         private EGpuTranscoder m_eCurrentTranscoder;
         /// <summary>
-        /// This holds the last availability that was displayed, and is used by OnTimer_Tick to
-        /// detect change.
+        /// This holds the last availability that was displayed, and is used by
+        /// OnTimer_CheckFixStatus_Tick to detect change.
         /// </summary>
         private SystemHelper.ETranscoderAvailability m_eTranscoderAvailability;
 
