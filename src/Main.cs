@@ -107,25 +107,21 @@ namespace PrerequisiteCheck
         private string GetInformationText()
         {
             // The vendor name is AMD only for kGpu_ATI. CUDA and kGpu_None both read as NVIDIA.
-            string[] l = {
-                m_eCurrentTranscoder == EGpuTranscoder.kGpu_ATI ? "AMD" : "NVIDIA"
-            };
-            return string.Format(StringResources.GpuAccelerationIsSupported_template, l);
+            return string.Format(StringResources.GpuAccelerationIsSupported_template,
+                m_eCurrentTranscoder == EGpuTranscoder.kGpu_ATI ? "AMD" : "NVIDIA");
         }
 
         private void UpdateFormHeight(Label a_Label)
         {
-            int l_TopPosition = 0;
-
             // The new height is the bottom of the last visible status label plus a fixed margin:
             // 118 px when the codec-pack text is empty, otherwise 153 px. For example, a bottom of
             // 200 gives a height of 318, or 353 with that text.
-            l_TopPosition = a_Label.Bottom + (string.IsNullOrEmpty(_Label_CodecPackInfo.Text) ? 118 : 153);
+            int l_Height = a_Label.Bottom + (string.IsNullOrEmpty(_Label_CodecPackInfo.Text) ? 118 : 153);
 
             // No need to resize because height will change less then 4 pixels
             // in other words: it doesn't require DPI adjusments
-            if (Math.Abs(l_TopPosition - Height) > 4)
-                Height = l_TopPosition;
+            if (Math.Abs(l_Height - Height) > 4)
+                Height = l_Height;
         }
 
         /// <summary>
@@ -374,7 +370,7 @@ namespace PrerequisiteCheck
 
         private void OnForm_Load(Object p_Sender, EventArgs p_EventArgs)
         {
-            locMgr.ApplyCultureForAll((string)null);
+            locMgr.ApplyCultureForAll(null);
             // The designed height is kept before any state-specific resizing takes place.
             m_nForm_Initial_Height = Height;
             // Starting the UI timer here defers the hardware probe to the first tick, after the
